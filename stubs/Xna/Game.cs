@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework
     {
         private TimeSpan totalRealTime;
 
-        internal GameTime( TimeSpan totalRealTime )
+        public GameTime( TimeSpan totalRealTime )
         {
             this.totalRealTime = totalRealTime;
         }
