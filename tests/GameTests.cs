@@ -85,11 +85,11 @@ namespace FormationGamePrototype.Tests
         public void APressAddsOneFollowerAndATenthIsRefused()
         {
             Game1 game;
-            string output = Play( "A\nA\n\n" + String.Concat( Enumerable.Repeat( "A\n\n", 9 ) ), out game );
+            string[] frames = Frames( Play( "A\nA\n\n" + String.Concat( Enumerable.Repeat( "A\n\n", 9 ) ), out game ) );
 
-            Assert.Contains( "Follower Count: 1 Max: 9", Frames( output )[2] );
+            Assert.Contains( "Follower Count: 1 Max: 9", frames[2] );
             Assert.Equal( 9, game.Components.OfType<FollowerShip>().Count() );
-            Assert.Contains( "Follower Count: 9 Max: 9", Frames( output ).Last() );
+            Assert.Contains( "Follower Count: 9 Max: 9", frames.Last() );
             Assert.Equal( 10, game.Components.OfType<SimpleModel>().Count() );
         }
 
