@@ -79,6 +79,11 @@ namespace FormationGamePrototype.Tests
             Assert.Equal( upRight.X, upRight.Y, 3 );
             Assert.Equal( up.Length(), upRight.Length(), 3 );
             Assert.True( downLeft.X < 0.0f && downLeft.Y < 0.0f );
+
+            // Held for twelve frames, the player reaches the maximum speed of 100, 87.5 after drag.
+            Game1 game;
+            Play( String.Concat( Enumerable.Repeat( "Up\n", 12 ) ), out game );
+            Assert.Equal( 87.5f, Player( game ).Velocity.Y, 3 );
         }
 
         [Fact]

@@ -88,7 +88,7 @@ namespace FormationGamePrototype.World
       // to the velocity.
       Vector2 accel = vec / m_Mass;
       accel = Truncate( accel, m_MaxSpeed );
-      m_Velocity = m_Velocity + accel;
+      m_Velocity = Truncate( m_Velocity + accel, m_MaxSpeed );
 
       DebugLine.Draw( m_Position, m_Position + ( vec * 10.0f ), Microsoft.Xna.Framework.Graphics.Color.Green );
       DebugLine.Draw( m_Position, m_Position + ( m_Velocity * 10.0f ), Microsoft.Xna.Framework.Graphics.Color.Red );
@@ -100,7 +100,7 @@ namespace FormationGamePrototype.World
       m_Model.Position = new Vector3( m_Position, 0.0f );
 
       // Each update keeps 87.5% of the velocity (0.5 × 0.25 drag). With 20 added every update,
-      // velocity settles at 140 after drag, a move of 160 per update.
+      // velocity reaches the maximum speed of 100, a move of 100 per update, and 87.5 after drag.
       m_Velocity -= 0.5f * m_Velocity * m_Drag;
 
       base.Update( gameTime );
