@@ -108,6 +108,10 @@ namespace FormationGamePrototype.Helper
             i++;
           }
 
+          if( m_VertexBuffer != null )
+          {
+            m_VertexBuffer.Dispose();
+          }
           //each line needs 2 vertices, so size == draw_list.Count * 2
           m_VertexBuffer = new VertexBuffer( graphics.GraphicsDevice, VertexPositionColor.SizeInBytes * m_PointList.Length, ResourceUsage.None, ResourceManagementMode.Automatic );
           m_VertexBuffer.SetData<VertexPositionColor>( m_PointList );

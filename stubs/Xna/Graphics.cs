@@ -129,6 +129,10 @@ namespace Microsoft.Xna.Framework.Graphics
         public void SetData<T>( T[] data )
         {
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class EffectPool
