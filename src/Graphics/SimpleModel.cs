@@ -85,7 +85,7 @@ namespace FormationGamePrototype.Graphics
         mesh.Draw();
       }
 
-      base.Update( gameTime );
+      base.Draw( gameTime );
     }
   }
 }
