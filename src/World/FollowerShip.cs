@@ -89,7 +89,7 @@ namespace FormationGamePrototype.World
                 float wobbleAngle = (wobbleDegree * (float)Math.PI) / 180.0f;
 
                 // This is a bit of velocity orienting.
-                float lastSteeringAngle = (float)Math.Atan2((double)m_LastSteeringForce.Y, (double)m_LastSteeringForce.X);
+                float lastSteeringAngle = (float)Math.Atan2(m_LastSteeringForce.Y, m_LastSteeringForce.X);
                 // Atan2 of a zero vector is 0, so the first wobble is around +X.
                 wobbleAngle += lastSteeringAngle;
 
