@@ -81,8 +81,7 @@ namespace FormationGamePrototype.World
 
     public void ApplySteeringForce( Vector2 steeringVector )
     {
-      Vector2 vec = steeringVector;
-      vec = Truncate( vec, m_MaxForce );
+      Vector2 vec = Truncate( steeringVector, m_MaxForce );
 
       // With the defaults the force is at most 200 and the mass is 10, so one call adds at most 20
       // to the velocity.
